@@ -1,0 +1,33 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// 活动公告
+/// </summary>
+public class ActivityNoticesView : BaseView
+{
+    public TabView tabView;
+
+    public UILabel label;
+
+    private Dictionary<int,string> contexts=new Dictionary<int, string>(); 
+
+	// Use this for initialization
+	void Start () {
+
+        foreach (BoardItem item in GameData.singleTon().announceBoardData.boardItems)
+        {
+            contexts.Add(item.type, item.content);
+        }
+
+        tabView.chooseEvent += ChooseTab;
+
+        tabView.setChoosedTab(0,true);
+    }
+
+    void ChooseTab(int index)
+    {
+        label.text = contexts[index+1];
+    }
+	
+}
