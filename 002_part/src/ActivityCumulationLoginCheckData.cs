@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class ActivityCumulationLoginCheckData
+{
+    public int count;
+    public bool canTake;
+}

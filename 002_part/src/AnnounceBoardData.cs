@@ -1,0 +1,7 @@
+using UnityEngine;
+using System.Collections.Generic;
+
+public class AnnounceBoardData
+{
+    public List<BoardItem> boardItems = new List<BoardItem>();
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class BoardItem
+{
+    public int type;
+    public string content;
+}

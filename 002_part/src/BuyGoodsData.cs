@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class BuyGoodsData
+{
+    public int leftGold;
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class Device
+{
+	public static string UUID
+	{
+		get { return SystemInfo.deviceUniqueIdentifier; }
+	}
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class EquipmentData
+{
+    public int equipmentID;
+    public int quality;
+}

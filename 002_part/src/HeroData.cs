@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class HeroData
+{
+    public int heroID;
+    public int quality;
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class OWTableViewCell : MonoBehaviour
+{
+	public int mIndex;
+}

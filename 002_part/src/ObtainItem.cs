@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class ObtainItem
+{
+    public int itemID;
+    public int itemCount;
+}

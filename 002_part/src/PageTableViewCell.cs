@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class PageTableViewCell : MonoBehaviour
+{
+    public int mIndex;
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+using System.Collections.Generic;
+
+public class RechargeData
+{
+    public List<RechargeItem> items = new List<RechargeItem>();
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public enum SystemSoundType
+{
+    System_OpenChest,
+    System_SkillUpgrade
+}

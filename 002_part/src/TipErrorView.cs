@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class TipErrorView : BaseView
+{
+    public UILabel labelMessage;
+}
