@@ -5,13 +5,13 @@ using System.Collections.Generic;
 
 public class LoginLogicForMM: LoginLogic 
 {
-	/// <summary>
-	/// This handler only sets orientation. It hooks no login, init or logout events.
-	/// </summary>
 	void OnEnable()
 	{
 		Debug.LogWarning(">>>>>>>>>>>>>>>>>>>>>LoginLogicForUCSDK OnEnable");
 		NdCP.Instance.U3dNdSetScreenOrientation();
+		NdCP.Instance.LoginFinishEvent += OtherLoginEvent;
+		NdCP.Instance.InitFinishEvent += InitSDKFinish;
+		NdCP.Instance.LogoutCallback += GameData.singleTon().backToLogin;
 	}
 		
 	void OnDisable()
