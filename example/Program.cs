@@ -2,6 +2,7 @@
 // this machine, then plays a player's actions read from standard input, one a line:
 //   NAME = text   types into ServerUI's UIInput field NAME (_username, _password, ...)
 //   choose N      clicks server cell N of the list
+//   logout        the channel SDK signs the player out
 //   word          sends that button message to ServerUI (enterGame, openServerList, RegGame, ...)
 using System;
 using System.Collections.Generic;
@@ -16,7 +17,7 @@ public static class Program
     {
         GameServerStub tServer = GameServerStub.start();
         AndroidJavaClass.currentActivity = new SdkActivity();
-        Engine.registerScene("ChooseServer", buildLoginScene);
+        Engine.registerScene("ChooseServer", () => buildLoginScene());
         GameData.singleTon().gameChannel = pArgs.Length > 0 ? (GameChannel)Enum.Parse(typeof(GameChannel), pArgs[0]) : GameChannel.Inner;
         Application.LoadLevel("ChooseServer");
         show();
@@ -33,6 +34,10 @@ public static class Program
                 UIInput tInput = (UIInput)typeof(ServerUI).GetField(tLine.Substring(0, tAt).Trim()).GetValue(serverUI);
                 tInput.text = tLine.Substring(tAt + 1).Trim();
             }
+            else if (tLine == "logout")
+            {
+                ((SdkActivity)AndroidJavaClass.currentActivity).logout();
+            }
             else if (tLine.StartsWith("choose "))
             {
                 serverUI.serverTable.table.transform.GetChild(int.Parse(tLine.Substring(7))).gameObject.SendMessage("choose");
@@ -48,7 +53,7 @@ public static class Program
 
     /// <summary>The login scene: one object holding ServerHttpHandler and ServerUI with the widgets
     /// and parts ServerUI's fields name, built inactive and then activated.</summary>
-    static void buildLoginScene()
+    public static ServerUI buildLoginScene()
     {
         GameObject tScene = new GameObject("ServerUI");
         tScene.SetActive(false);
@@ -59,6 +64,7 @@ public static class Program
         Engine.fill(serverUI);
         serverUI.queueDetail.gameObject.SetActive(false);
         tScene.SetActive(true);
+        return serverUI;
     }
 
     static void show()

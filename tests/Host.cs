@@ -32,21 +32,7 @@ public static class Host
         SDK49.islogin = false;
         SDK49.UID = SDK49.TOKEN = string.Empty;
         GameData.singleTon().gameChannel = pChannel;
-        Engine.registerScene("ChooseServer", buildLoginScene);
-    }
-
-    /// <summary>The login scene, as the example builds it.</summary>
-    static void buildLoginScene()
-    {
-        GameObject tScene = new GameObject("ServerUI");
-        tScene.SetActive(false);
-        ServerHttpHandler tHandler = tScene.AddComponent<ServerHttpHandler>();
-        serverUI = tScene.AddComponent<ServerUI>();
-        serverUI.httpHandler = tHandler;
-        tHandler.serverui = serverUI;
-        Engine.fill(serverUI);
-        serverUI.queueDetail.gameObject.SetActive(false);
-        tScene.SetActive(true);
+        Engine.registerScene("ChooseServer", () => serverUI = Program.buildLoginScene());
     }
 
     public static void startLogin(GameChannel pChannel = GameChannel.Inner)

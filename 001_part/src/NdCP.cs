@@ -66,7 +66,7 @@ public class NdCP : MonoBehaviour
 	{
 		Debug.LogWarning(">>>>>>>>>>>>>>>>>begin U3dNdUniPayAsyn nProduct ID ------------->"+productId);
 
-        SDK49.Instance.PayTopUp(string.Empty, productPrice.ToString(), "game", cooOrderSerial, string.Empty, "0", "元宝", 10);
+        SDK49.Instance.PayTopUp(string.Empty, ((float)productPrice).ToString(), "game", cooOrderSerial, string.Empty, "0", "元宝", 10);
 		return 1;
 		
 	}
