@@ -69,9 +69,15 @@ public static class Program
 
     static void show()
     {
-        Engine.runUntilIdle();
+        string tQueue = null;
+        Engine.runUntilIdle(3000, () =>
+        {
+            if (!serverUI.queueDetail.gameObject.activeInHierarchy || serverUI.queueDetail.labelPosition.text == tQueue) return;
+            tQueue = serverUI.queueDetail.labelPosition.text;
+            Console.WriteLine("  queue: " + tQueue + " " + serverUI.queueDetail.labelWaitTime.text);
+        });
         Console.WriteLine("  server: " + serverUI.labelName.text);
-        string[] tParts = { "inputPart", "serverPart", "serverTable", "RegWind", "EnterWind", "Regbnt", "Changbnt", "queueDetail" };
+        string[] tParts = { "inputPart", "serverPart", "serverTable", "RegWind", "EnterWind", "Regbnt", "Changbnt" };
         List<string> tOpen = new List<string>();
         foreach (string tPart in tParts)
         {
@@ -86,11 +92,9 @@ public static class Program
             foreach (Transform tCell in serverUI.serverTable.table.transform)
                 Console.WriteLine("    " + i++ + ": " + tCell.GetComponent<ServerCell>().labelName.text + " (" + tCell.GetComponent<ServerCell>().labelType.text + ")");
         }
-        if (serverUI.queueDetail.gameObject.activeInHierarchy)
-            Console.WriteLine("  queue: " + serverUI.queueDetail.labelPosition.text + " " + serverUI.queueDetail.labelWaitTime.text);
         if (PopViewManager.waitingView != null && PopViewManager.waitingView.activeInHierarchy) Console.WriteLine("  waiting...");
         if (PopViewManager.errorView != null) Console.WriteLine("  pop-up: " + PopViewManager.errorView.labelMessage.text);
-        if (!string.IsNullOrEmpty(GameData.singleTon().playerData.playerName))
+        if (GameObject.Find("GameDataNetwork") != null && !string.IsNullOrEmpty(GameData.singleTon().playerData.playerName))
             Console.WriteLine("  in game: " + GameData.singleTon().playerData.playerName + " LV." + GameData.singleTon().playerData.playerLevel);
     }
 }

@@ -92,13 +92,14 @@ namespace UnityEngine
 
         /// <summary>Runs frames until nothing has been pending for a short real while (replies
         /// over the network included).</summary>
-        public static void runUntilIdle(int pMaxFrames = 3000)
+        public static void runUntilIdle(int pMaxFrames = 3000, Action pEachFrame = null)
         {
             Stopwatch tQuiet = Stopwatch.StartNew();
             for (int i = 0; i < pMaxFrames && tQuiet.ElapsedMilliseconds < 150; i++)
             {
                 if (!isIdle) tQuiet.Restart();
                 runFrame();
+                if (pEachFrame != null) pEachFrame();
                 Thread.Sleep(1);
             }
         }
