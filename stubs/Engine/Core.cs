@@ -52,7 +52,6 @@ namespace UnityEngine
         internal Func<GameObject> builder;
         internal Func<GameObject> origin;
         public Transform transform { get; private set; }
-        public int layer;
 
         public GameObject() : this("New Game Object") { }
         public GameObject(string pName) : this(pName, false) { }
@@ -172,7 +171,6 @@ namespace UnityEngine
         public Vector3 localScale = Vector3.one;
         public Quaternion localRotation = Quaternion.identity;
 
-        public Vector3 position { get { return mParent == null ? localPosition : mParent.position + localPosition; } set { localPosition = mParent == null ? value : value - mParent.position; } }
         public int childCount { get { return children.Count; } }
         public Transform GetChild(int pIndex) { return children[pIndex]; }
         public IEnumerator GetEnumerator() { return children.ToList().GetEnumerator(); }
@@ -235,7 +233,6 @@ namespace UnityEngine
             return Engine.startCoroutine(this, (IEnumerator)Engine.findMethod(GetType(), pMethod).Invoke(this, null), pMethod);
         }
         public void StopCoroutine(string pMethod) { Engine.stopCoroutines(this, pMethod); }
-        public void StopAllCoroutines() { Engine.stopCoroutines(this, null); }
         public static void print(object pMessage) { Debug.Log(pMessage); }
     }
 

@@ -30,8 +30,7 @@ public class UIInput : MonoBehaviour
 
 public class UITable : MonoBehaviour
 {
-    public bool repositionNow;
-    public void Reposition() { repositionNow = false; }
+    public void Reposition() { }
 }
 
 /// <summary>A click sends functionName to target (this object when unset), as the prefab wired it.</summary>

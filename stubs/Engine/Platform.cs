@@ -62,9 +62,6 @@ namespace UnityEngine
 
         static void set(string pKey, string pValue) { all()[pKey] = pValue; Save(); }
         public static void Save() { File.WriteAllText(mFilePath, JsonSerializer.Serialize(all())); }
-        public static bool HasKey(string pKey) { return all().ContainsKey(pKey); }
-        public static void DeleteKey(string pKey) { all().Remove(pKey); Save(); }
-        public static void DeleteAll() { all().Clear(); Save(); }
         public static void SetInt(string pKey, int pValue) { set(pKey, pValue.ToString()); }
         public static void SetString(string pKey, string pValue) { set(pKey, pValue); }
         public static int GetInt(string pKey, int pDefault = 0) { return all().TryGetValue(pKey, out string t) && int.TryParse(t, out int v) ? v : pDefault; }
@@ -132,14 +129,10 @@ namespace UnityEngine
         public Color(float pR, float pG, float pB, float pA = 1f) { r = pR; g = pG; b = pB; a = pA; }
         public static Color red { get { return new Color(1f, 0f, 0f); } }
         public static Color green { get { return new Color(0f, 1f, 0f); } }
-        public static Color blue { get { return new Color(0f, 0f, 1f); } }
         public static Color yellow { get { return new Color(1f, 0.92156863f, 0.015686275f); } }
         public static Color grey { get { return new Color(0.5f, 0.5f, 0.5f); } }
-        public static Color gray { get { return grey; } }
         public static Color white { get { return new Color(1f, 1f, 1f); } }
         public static Color black { get { return new Color(0f, 0f, 0f); } }
-        public static Color magenta { get { return new Color(1f, 0f, 1f); } }
-        public static Color cyan { get { return new Color(0f, 1f, 1f); } }
         public static Color operator *(Color pColor, float pFactor) { return new Color(pColor.r * pFactor, pColor.g * pFactor, pColor.b * pFactor, pColor.a * pFactor); }
         public static bool operator ==(Color pA, Color pB) { return pA.Equals(pB); }
         public static bool operator !=(Color pA, Color pB) { return !pA.Equals(pB); }
@@ -161,8 +154,6 @@ namespace UnityEngine
         public Vector3(float pX, float pY, float pZ) { x = pX; y = pY; z = pZ; }
         public static Vector3 zero { get { return new Vector3(0f, 0f, 0f); } }
         public static Vector3 one { get { return new Vector3(1f, 1f, 1f); } }
-        public static Vector3 operator +(Vector3 pA, Vector3 pB) { return new Vector3(pA.x + pB.x, pA.y + pB.y, pA.z + pB.z); }
-        public static Vector3 operator -(Vector3 pA, Vector3 pB) { return new Vector3(pA.x - pB.x, pA.y - pB.y, pA.z - pB.z); }
         public static bool operator ==(Vector3 pA, Vector3 pB) { return pA.Equals(pB); }
         public static bool operator !=(Vector3 pA, Vector3 pB) { return !pA.Equals(pB); }
         public override bool Equals(object pOther) { return pOther is Vector3 v && v.x == x && v.y == y && v.z == z; }
@@ -184,8 +175,6 @@ namespace UnityEngine
         public static float Lerp(float pA, float pB, float pT) { return pA + (pB - pA) * Clamp01(pT); }
         public static int Clamp(int pValue, int pMin, int pMax) { return Math.Clamp(pValue, pMin, pMax); }
         public static int Max(int pA, int pB) { return Math.Max(pA, pB); }
-        public static int Min(int pA, int pB) { return Math.Min(pA, pB); }
-        public static float Abs(float pValue) { return Math.Abs(pValue); }
     }
 
     public static class Random
@@ -224,7 +213,6 @@ namespace UnityEngine
         protected AndroidJavaObject() { }
         public AndroidJavaObject(string pClassName, params object[] pArgs) { }
         public virtual void Call(string pMethod, params object[] pArgs) { Debug.LogWarning("Java call " + pMethod); }
-        public virtual T Call<T>(string pMethod, params object[] pArgs) { Call(pMethod, pArgs); return default(T); }
         public virtual T GetStatic<T>(string pField) { return default(T); }
         public void Dispose() { }
     }
