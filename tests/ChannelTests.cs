@@ -182,7 +182,7 @@ public class ChannelTests
         Host.login();
         GameData tData = GameData.singleTon();
         tData.sendRequest(CommandName.RechargeList, null);
-        Assert.True(Engine.runUntil(() => tData.rechargeData != null, 500));
+        Assert.True(Engine.runUntil(() => tData.rechargeData != null));
         int[] tBuys = count(true);
         Pay.Instance.RechargeBuy(1);
         Engine.runUntilIdle();

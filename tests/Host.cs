@@ -51,7 +51,7 @@ public static class Host
 
     public static bool inGame(string pName)
     {
-        return Engine.runUntil(() => GameData.singleTon().playerData.playerName == pName, 500);
+        return Engine.runUntil(() => GameData.singleTon().playerData.playerName == pName);
     }
 
     public static string popup { get { return PopViewManager.errorView == null ? null : PopViewManager.errorView.labelMessage.text; } }

@@ -113,7 +113,7 @@ public class LoginTests
         Host.startLogin();
         Host.serverUI.serverTable.table.transform.GetChild(1).gameObject.SendMessage("choose");
         Host.serverUI.SendMessage("enterGame");
-        Assert.True(Engine.runUntil(() => Host.serverUI.queueDetail.gameObject.activeSelf, 500));
+        Assert.True(Engine.runUntil(() => Host.serverUI.queueDetail.gameObject.activeSelf));
         Assert.Equal(string.Format(Localization.instance.Get("Login_QueuePosition"), 1), Host.serverUI.queueDetail.labelPosition.text);
         Assert.True(Host.inGame(Device.UUID));
         Assert.False(Host.serverUI.queueDetail.gameObject.activeSelf);

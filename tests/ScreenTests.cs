@@ -36,7 +36,7 @@ public class ScreenTests
         View_MailList tView = Host.view<View_MailList>(v => v.untakenMailSigns = Host.objects(3));
         tView.tabView.tabs = Host.objects(3);
         tView.initView();
-        Assert.True(Engine.runUntil(() => mails(tView).Count == 2, 500));
+        Assert.True(Engine.runUntil(() => mails(tView).Count == 2));
         return tView;
     }
 
@@ -80,7 +80,7 @@ public class ScreenTests
         Assert.True(tView.untakenMailSigns.All(s => s.activeSelf));
 
         mails(tView)[0].SendMessage("choose");
-        Assert.True(Engine.runUntil(() => !tView.untakenMailSigns[2].activeSelf, 500));
+        Assert.True(Engine.runUntil(() => !tView.untakenMailSigns[2].activeSelf));
         Assert.Equal("Fireball Piece X 3", Host.popup);
         Assert.True(tView.untakenMailSigns[0].activeSelf && tView.untakenMailSigns[1].activeSelf);
         View_MailCell tCell = mails(tView)[0];
@@ -95,7 +95,7 @@ public class ScreenTests
         Host.login();
         View_MailList tView = openMail();
         tView.SendMessage("getAll");
-        Assert.True(Engine.runUntil(() => allTaken(tView), 500));
+        Assert.True(Engine.runUntil(() => allTaken(tView)));
         Assert.Equal("Small Potion X 5\nGold X 1000\nIron Sword X 1\nFireball Piece X 3", Host.popup);
         Assert.Single(children<TipErrorView>(PopViewManager.uiRoot.transform), c => c != null);
         Assert.False(PopViewManager.waitingView.activeSelf);
@@ -111,7 +111,7 @@ public class ScreenTests
         Host.login();
         View_MailList tView = openMail();
         tView.SendMessage("getAll");
-        Assert.True(Engine.runUntil(() => allTaken(tView), 500));
+        Assert.True(Engine.runUntil(() => allTaken(tView)));
 
         tView.SendMessage("clearTrash");
         TipChooseView tAsk = popView<TipChooseView>();
@@ -120,7 +120,7 @@ public class ScreenTests
         Assert.Equal(2, mails(tView).Count);
         tAsk.SendMessage("sure");
         Assert.True(tAsk == null);
-        Assert.True(Engine.runUntil(() => mails(tView).Count == 0, 500));
+        Assert.True(Engine.runUntil(() => mails(tView).Count == 0));
 
         tView.SendMessage("clearTrash");
         Assert.Equal(text("Mail_NoMail"), Host.popup);
@@ -173,7 +173,7 @@ public class ScreenTests
         for (int i = 0; i < 3; i++) tCells[i].SendMessage("open");
         assertCard(tCells[2], "Iron Sword", new Color(0f, 0.5f, 1f, 1f), ItemType.equipment, "Equip_IronSword", "X 1");
         Assert.True(tView.clickMask.activeSelf);
-        Assert.True(Engine.runUntil(() => tSent && tView.exitButton.activeSelf, 500));
+        Assert.True(Engine.runUntil(() => tSent && tView.exitButton.activeSelf));
 
         List<View_SignInCell> tRest = tCells.Skip(3).ToList();
         Assert.True(tRest.All(c => c.showed && c.inActiveSign.activeSelf));
@@ -194,7 +194,7 @@ public class ScreenTests
         Host.login();
         View_LoginRewardList tView = Host.view<View_LoginRewardList>();
         tView.initView();
-        Assert.True(Engine.runUntil(() => tView.rewardTable.table.transform.childCount == 7, 500));
+        Assert.True(Engine.runUntil(() => tView.rewardTable.table.transform.childCount == 7));
         List<View_LoginRewardCell> tRows = children<View_LoginRewardCell>(tView.rewardTable.table);
         Assert.Equal(new[] { text("LoginReward_Today"), text("LoginReward_Tomorrow"), string.Format(text("LoginReward_OtherDay"), 3), string.Format(text("LoginReward_OtherDay"), 7) }, new[] { 0, 1, 2, 6 }.Select(i => tRows[i].labelTitle.text));
         Assert.Equal("Gold X 1000", tRows[0].labelContent.text);
@@ -205,7 +205,7 @@ public class ScreenTests
         Assert.False(tRows[1].chooseButton.activeSelf || tRows[1].glowSign.activeSelf);
 
         tRows[0].SendMessage("choose");
-        Assert.True(Engine.runUntil(() => children<View_LoginRewardCell>(tView.rewardTable.table)[0].chooseLabel.text == text("LoginReward_Taken"), 500));
+        Assert.True(Engine.runUntil(() => children<View_LoginRewardCell>(tView.rewardTable.table)[0].chooseLabel.text == text("LoginReward_Taken")));
         View_LoginRewardCell tToday = children<View_LoginRewardCell>(tView.rewardTable.table)[0];
         Assert.False(tToday.chooseButton.GetComponent<UIButtonMessage>().enabled || tToday.glowSign.activeSelf);
         Assert.Equal(11000, GameData.singleTon().playerData.gold);

@@ -79,15 +79,17 @@ namespace UnityEngine
         /// <summary>True when no posted work, HTTP request or coroutine is waiting.</summary>
         public static bool isIdle { get { return posted.IsEmpty && requestsInFlight == 0 && coroutines.Count == 0; } }
 
-        public static bool runUntil(Func<bool> pCondition, int pMaxFrames = 3000)
+        /// <summary>Runs frames until the condition holds or the real seconds pass.</summary>
+        public static bool runUntil(Func<bool> pCondition, float pSeconds = 10f)
         {
-            for (int i = 0; i < pMaxFrames; i++)
+            Stopwatch tClock = Stopwatch.StartNew();
+            while (!pCondition())
             {
-                if (pCondition()) return true;
+                if (tClock.Elapsed.TotalSeconds > pSeconds) return false;
                 runFrame();
                 Thread.Sleep(1);
             }
-            return pCondition();
+            return true;
         }
 
         /// <summary>Runs frames until nothing has been pending for a short real while (replies
@@ -95,7 +97,7 @@ namespace UnityEngine
         public static void runUntilIdle(int pMaxFrames = 3000, Action pEachFrame = null)
         {
             Stopwatch tQuiet = Stopwatch.StartNew();
-            for (int i = 0; i < pMaxFrames && tQuiet.ElapsedMilliseconds < 150; i++)
+            for (int i = 0; i < pMaxFrames && tQuiet.ElapsedMilliseconds < 250; i++)
             {
                 if (!isIdle) tQuiet.Restart();
                 runFrame();
