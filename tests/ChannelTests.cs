@@ -72,11 +72,12 @@ public class ChannelTests
         Assert.NotNull(GameData.singleTon().serverListData);
     }
 
-    // The SDK's logout leaves the game and builds the login scene again, which signs in anew.
+    // The SDK's logout leaves the game and builds the login scene again with no session held; the next sign-in enters anew.
     [Fact]
     public void logoutBuildsTheLoginSceneAgain()
     {
-        Host.startLogin(GameChannel.AndroidHW);
+        Host.startLogin(GameChannel.AndroidMM);
+        Host.click("enterGame");
         Host.click("enterGame");
         Assert.True(Host.inGame(Host.activity.account));
         ServerUI tOld = Host.serverUI;
@@ -85,7 +86,10 @@ public class ChannelTests
         Assert.False(tOld);
         Assert.True(Host.serverUI);
         Assert.Null(GameObject.Find("GameDataNetwork"));
-        Assert.Equal("一区 青龙", Host.serverUI.labelName.text);
+        Assert.Equal(string.Empty, SDK49.UID + SDK49.TOKEN);
+        Host.click("enterGame");
+        Host.click("enterGame");
+        Assert.True(Engine.runUntil(() => GameObject.Find("GameDataNetwork") != null));
         Assert.Equal(Host.activity.account, SdkActivity.tokens[SDK49.TOKEN]);
     }
 
@@ -173,25 +177,5 @@ public class ChannelTests
         NaNaNaWan.Instance.login();
         PeasSDK.Instance.Logout();
         Assert.Equal(new[] { "Login()", "pay(ext,600,desc,p1,gold)", "login()", "Logout()" }, Host.activity.calls);
-    }
-
-    // A recharge asks the SDK to pay the item's price for an order; unpaid credits nothing, paid reaches BuyFinish.
-    [Fact]
-    public void rechargeBuyAsksTheSdkToPay()
-    {
-        Host.login();
-        GameData tData = GameData.singleTon();
-        tData.sendRequest(CommandName.RechargeList, null);
-        Assert.True(Engine.runUntil(() => tData.rechargeData != null));
-        int[] tBuys = count(true);
-        Pay.Instance.RechargeBuy(1);
-        Engine.runUntilIdle();
-        Assert.Matches(@"^PayTopUp\(,4\.99,game," + tData.username + @"_0_\d+,,0,元宝,10\)$", Host.activity.calls.Single());
-        Assert.Equal(0, tBuys[0]);
-        NdCP.Instance.Login();
-        Host.activity.paid = true;
-        Pay.Instance.RechargeBuy(0);
-        Engine.runUntilIdle();
-        Assert.Equal(1, tBuys[0]);
     }
 }

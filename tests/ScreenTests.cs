@@ -151,6 +151,7 @@ public class ScreenTests
         List<View_SignInCell> tCells = children<View_SignInCell>(tView.rewardContainer.transform);
         Assert.Equal(9, tCells.Count);
 
+        GameData.singleTon().currentSoundMgr.lastSystemSound = SystemSoundType.System_SkillUpgrade;
         tCells[4].SendMessage("open");
         tCells[0].SendMessage("open");
         assertCard(tCells[4], "Small Potion", Color.white, ItemType.consumeItem, "Item_Potion", "X 10");

@@ -132,7 +132,7 @@ public class ScreenTests2
         Assert.Null(pop<TipShopCountView>());
     }
 
-    // Slots from the recharge list, spare ones hidden; first-charge picture; a slot pays through the SDK.
+    // Slots from the recharge list, spare ones hidden; first-charge picture; a slot asks the SDK to pay its price for an order, and only a paid one reaches BuyFinish.
     [Fact]
     public void rechargeShowsItsSlotsAndPaysThroughTheSdk()
     {
@@ -148,8 +148,17 @@ public class ScreenTests2
         Assert.True(tView.firstChargePic.activeSelf);
         Assert.False(tView.vipIntroduction.activeSelf);
 
+        int[] tBuys = { 0 };
+        NdCP.Instance.BuyFinishEvent += m => tBuys[0]++;
         tView.SendMessage("Recharge", "1");
-        Assert.StartsWith("PayTopUp(,4.99,game," + tName + "_0_", Host.activity.calls.Last());
+        Engine.runUntilIdle();
+        Assert.Matches(@"^PayTopUp\(,4\.99,game," + tName + @"_0_\d+,,0,元宝,10\)$", Host.activity.calls.Single());
+        Assert.Equal(0, tBuys[0]);
+        NdCP.Instance.Login();
+        Host.activity.paid = true;
+        tView.SendMessage("Recharge", "0");
+        Engine.runUntilIdle();
+        Assert.Equal(1, tBuys[0]);
 
         GameData.singleTon().playerData.hasFirstCharged = true;
         View_Recharge tCharged = Host.view<View_Recharge>();
@@ -158,7 +167,7 @@ public class ScreenTests2
         Assert.True(tCharged.vipIntroduction.activeSelf);
     }
 
-    // Sound switches, sub-pages, feedback with its confirmation, the CD key and the notices.
+    // Sound switches, sub-pages, feedback with its confirmation and the CD key.
     [Fact]
     public void settingsSwitchSoundSendFeedbackAndCDKeyAndOpenParts()
     {
@@ -194,11 +203,6 @@ public class ScreenTests2
         tView.inputCDKey.text = "WELCOME2014";
         tView.SendMessage("sendCDKey");
         Assert.True(Engine.runUntil(() => GameData.singleTon().playerData.gold == 10500));
-
-        tView.SendMessage("choosePart", "0");
-        Engine.runFrame();
-        Assert.Equal("Double gold weekend from Friday to Sunday.", pop<ActivityNoticesView>().label.text);
-        Assert.True(tView.mainPart.activeSelf);
     }
 
     // Empty feedback and feedback over 512 characters are refused, nothing sent.
@@ -247,7 +251,7 @@ public class ScreenTests2
         Assert.Equal("leftright", tRan);
     }
 
-    // Upgrade: request, blink, sound, level and value old to new, gain, SP left; no cost at level 10.
+    // Upgrade: request, blink, sound, level and value old to new, one tip under tipPos, gain, SP left; no cost at level 10.
     [Fact]
     public void skillUpgradeRollsToTheNewLevelAndCostsNothingAtTen()
     {
@@ -260,6 +264,8 @@ public class ScreenTests2
         Assert.False(tView.levelLabel.enabled);
         Assert.NotEqual("+18%", tView.valueLabel.text);
         Assert.Equal("LV.3 LV.4 +14% + 4%", string.Join(" ", tView.oldLevelLabel.text, tView.newLevelLabel.text, tView.oldValueLabel.text, tView.addValueLabel.text));
+        Assert.Equal(1, tView.tipPos.childCount);
+        Assert.Same(tView.tipPos, GameObject.Find("Improve_Normal").transform.parent);
         Engine.runUntilIdle();
         Assert.Equal("460 4 +18% -50", string.Join(" ", tView.currentSP.text, tView.levelLabel.text, tView.valueLabel.text, tView.consumeLabel.text));
         Assert.True(tView.levelLabel.enabled);

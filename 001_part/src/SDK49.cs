@@ -72,6 +72,8 @@ public class SDK49 : MonoBehaviour
 	public void onLogout(string pMsg)
 	{
 		islogin = false;
+		UID = string.Empty;
+		TOKEN = string.Empty;
 		NdCP.Instance.LogoutFinish(pMsg);
 	}
 

@@ -227,7 +227,7 @@ public class View_SkillUpgrade : BaseView
         upEffect.transform.localRotation = Quaternion.identity;
         upEffect.transform.localScale = Vector3.one;
 
-        NGUITools.AddChild(tipPos.gameObject, (GameObject)GameObject.Instantiate(Resources.Load("UI/Others/TipTitle/Improve_Normal")));
+        NGUITools.AddChild(tipPos.gameObject, (GameObject)Resources.Load("UI/Others/TipTitle/Improve_Normal"));
 
         // Runs last so the labels are read before fillInformation overwrites them.
         fillInformation(true);
