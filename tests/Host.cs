@@ -1,6 +1,7 @@
 // The test host: does Unity's part, as example/ does, against the server stand-in started once.
 using System;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using UnityEngine;
 using Xunit;
@@ -83,6 +84,14 @@ public static class Host
         tGo.SetActive(true);
         return tView;
     }
+
+    /// <summary>The latest pop-up under the UI root that carries T.</summary>
+    public static T pop<T>() where T : Component
+    {
+        return PopViewManager.uiRoot.transform.Cast<Transform>().Select(t => t.GetComponent<T>()).LastOrDefault(c => c != null);
+    }
+
+    public static void chooseTab(TabView pTabs, int pIndex) { pTabs.SendMessage("chooseTab", pTabs.tabs[pIndex]); }
 
     public static GameObject[] objects(int pCount)
     {

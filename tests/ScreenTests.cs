@@ -22,11 +22,6 @@ public class ScreenTests
         return tList;
     }
 
-    static T popView<T>() where T : Component
-    {
-        return children<T>(PopViewManager.uiRoot.transform).LastOrDefault(c => c != null);
-    }
-
     static List<View_MailCell> mails(View_MailList pView) { return children<View_MailCell>(pView.mailTable.table); }
 
     static string[] titles(View_MailList pView) { return mails(pView).Select(c => c.labelTitle.text).ToArray(); }
@@ -39,8 +34,6 @@ public class ScreenTests
         Assert.True(Engine.runUntil(() => mails(tView).Count == 2));
         return tView;
     }
-
-    static void chooseTab(TabView pTabs, int pIndex) { pTabs.SendMessage("chooseTab", pTabs.tabs[pIndex]); }
 
     static bool allTaken(View_MailList pView) { return pView.untakenMailSigns.All(s => !s.activeSelf); }
 
@@ -73,9 +66,9 @@ public class ScreenTests
         Assert.Equal(new[] { "Welcome gift", "Server notice" }, titles(tView));
         Assert.Equal(text("Mail_Get"), mails(tView)[0].labelFunction.text);
         Assert.False(mails(tView)[1].buttonFunction.gameObject.activeSelf);
-        chooseTab(tView.tabView, 1);
+        Host.chooseTab(tView.tabView, 1);
         Assert.Equal(new[] { "Arena reward", "Arena challenge" }, titles(tView));
-        chooseTab(tView.tabView, 2);
+        Host.chooseTab(tView.tabView, 2);
         Assert.Equal(new[] { "Treasure found", "Treasure robbed" }, titles(tView));
         Assert.True(tView.untakenMailSigns.All(s => s.activeSelf));
 
@@ -114,7 +107,7 @@ public class ScreenTests
         Assert.True(Engine.runUntil(() => allTaken(tView)));
 
         tView.SendMessage("clearTrash");
-        TipChooseView tAsk = popView<TipChooseView>();
+        TipChooseView tAsk = Host.pop<TipChooseView>();
         Assert.Equal(text("Mail_ClearTrash"), tAsk.labelTitle.text);
         Engine.runUntilIdle();
         Assert.Equal(2, mails(tView).Count);
@@ -135,7 +128,7 @@ public class ScreenTests
         {
             tTop.mapPart.SetActive(false);
             View_MailList tView = openMail();
-            chooseTab(tView.tabView, tTab);
+            Host.chooseTab(tView.tabView, tTab);
             Assert.Equal(text(tLabel), mails(tView)[1].labelFunction.text);
             mails(tView)[1].SendMessage("choose");
             Assert.True(tView == null);
@@ -217,13 +210,13 @@ public class ScreenTests
     {
         Host.login();
         Host.view<View_Settings>().SendMessage("choosePart", "0");
-        ActivityNoticesView tView = popView<ActivityNoticesView>();
+        ActivityNoticesView tView = Host.pop<ActivityNoticesView>();
         tView.tabView.tabs = Host.objects(3);
         Engine.runFrame();
         Assert.Equal("Double gold weekend from Friday to Sunday.", tView.label.text);
-        chooseTab(tView.tabView, 2);
+        Host.chooseTab(tView.tabView, 2);
         Assert.Equal("New server opens on Monday.", tView.label.text);
-        chooseTab(tView.tabView, 1);
+        Host.chooseTab(tView.tabView, 1);
         Assert.Equal("Top up for the first time and get a bonus.", tView.label.text);
     }
 }

@@ -5,10 +5,6 @@ using Xunit;
 [Collection("game")]
 public class ScreenTests2
 {
-    static T pop<T>() where T : Component { return PopViewManager.uiRoot.GetComponentInChildren<T>(); }
-
-    static void tab(TabView pTabs, int pIndex) { pTabs.SendMessage("chooseTab", pTabs.tabs[pIndex]); }
-
     static View_ShopList openShop()
     {
         View_ShopList tShop = Host.view<View_ShopList>();
@@ -58,7 +54,7 @@ public class ScreenTests2
         Assert.Equal("1/2", tShop.labelPage.text);
 
         cell(tShop, 1).SendMessage("check");
-        View_ItemDetail tDetail = pop<View_ItemDetail>();
+        View_ItemDetail tDetail = Host.pop<View_ItemDetail>();
         Assert.Equal("Iron Sword", tDetail.labelName.text);
         Assert.Equal("A plain sword.", tDetail.labelDescription.text);
         FingerGestures.swipe(FingerGestures.SwipeDirection.Left);
@@ -67,19 +63,19 @@ public class ScreenTests2
         FingerGestures.swipe(FingerGestures.SwipeDirection.Left);
         Assert.Equal("2/2", tShop.labelPage.text);
 
-        tab(tShop.tabView, 0);
+        Host.chooseTab(tShop.tabView, 0);
         Assert.True(shows(tShop, "Potion Offer,Weekend Gift"));
         Assert.Equal("1/1", tShop.labelPage.text);
         Assert.True(cell(tShop, 0).specialPricePart.activeSelf);
         Assert.Equal("100 60", cell(tShop, 0).labelOriginalPrice.text + " " + cell(tShop, 0).labelSpecialPrice.text);
 
-        tab(tShop.tabView, 2);
+        Host.chooseTab(tShop.tabView, 2);
         Assert.True(shows(tShop, "Starter Gift,Hero Gift"));
         Assert.True(tShop.giftNewSign.activeSelf);
         Assert.True(cell(tShop, 0).newSign.activeSelf);
         Assert.False(cell(tShop, 1).newSign.activeSelf);
         cell(tShop, 0).SendMessage("check");
-        Assert.Equal("Small Potion X 10", pop<View_ItemDetail>().labelDescription.text);
+        Assert.Equal("Small Potion X 10", Host.pop<View_ItemDetail>().labelDescription.text);
     }
 
     // Count pop-up, purchase and gold; a bought gift is fetched again and disabled; charge and VIP.
@@ -91,7 +87,7 @@ public class ScreenTests2
         View_ShopList tShop = openShop();
         Assert.True(shows(tShop, "Small Potion,Iron Sword,Fireball,Fireball Piece"));
         cell(tShop, 0).SendMessage("choose");
-        TipShopCountView tCount = pop<TipShopCountView>();
+        TipShopCountView tCount = Host.pop<TipShopCountView>();
         Assert.Equal("Item_Potion", tCount.spriteIcon.spriteName);
         tCount.SendMessage("add");
         tCount.SendMessage("add");
@@ -99,12 +95,12 @@ public class ScreenTests2
         tCount.SendMessage("sure");
         Assert.True(Engine.runUntil(() => tShop.labelGold.text == "9700"));
         Assert.Equal(9700, GameData.singleTon().playerData.gold);
-        Assert.Null(pop<TipShopCountView>());
+        Assert.Null(Host.pop<TipShopCountView>());
 
-        tab(tShop.tabView, 2);
+        Host.chooseTab(tShop.tabView, 2);
         Assert.True(shows(tShop, "Starter Gift,Hero Gift"));
         cell(tShop, 0).SendMessage("choose");
-        pop<TipShopCountView>().SendMessage("sure");
+        Host.pop<TipShopCountView>().SendMessage("sure");
         Assert.True(Engine.runUntil(() => !cell(tShop, 0).chooseButton.GetComponent<UIButtonMessage>().enabled));
         Assert.Equal("9650", tShop.labelGold.text);
         Assert.Equal("button_1_off", cell(tShop, 0).chooseButton.GetComponent<UIImageButton>().normalSprite);
@@ -113,7 +109,7 @@ public class ScreenTests2
         tShop.SendMessage("charge");
         Assert.True(tShop == null);
         Assert.False(GameData.singleTon().isShoping);
-        Assert.NotNull(pop<View_Recharge>());
+        Assert.NotNull(Host.pop<View_Recharge>());
         Assert.True(Engine.runUntil(() => GameData.singleTon().rechargeData != null));
         openShop().SendMessage("vip");
         Assert.NotNull(PopViewManager.uiRoot.transform.Find("View_VIP"));
@@ -125,11 +121,11 @@ public class ScreenTests2
     {
         Host.login();
         View_ShopList tShop = openShop();
-        tab(tShop.tabView, 2);
+        Host.chooseTab(tShop.tabView, 2);
         Assert.True(shows(tShop, "Starter Gift,Hero Gift"));
         cell(tShop, 1).SendMessage("choose");
         Assert.Equal(Localization.instance.Get("Shop_LevelNotEnough"), Host.popup);
-        Assert.Null(pop<TipShopCountView>());
+        Assert.Null(Host.pop<TipShopCountView>());
     }
 
     // Slots from the recharge list, spare ones hidden; first-charge picture; a slot asks the SDK to pay its price for an order, and only a paid one reaches BuyFinish.
@@ -288,7 +284,7 @@ public class ScreenTests2
         Engine.runFrame();
         Assert.Equal("How to fight", tHelp.label.text);
         tHelp.panel.transform.localPosition = new Vector3(0f, 240f, 0f);
-        tab(tHelp.tabView, 1);
+        Host.chooseTab(tHelp.tabView, 1);
         Assert.Equal("How to shop", tHelp.label.text);
         Assert.Equal(Vector3.zero, tHelp.panel.transform.localPosition);
     }

@@ -25,9 +25,15 @@ public static class PopViewManager
         set { mUIRoot = value; }
     }
 
+    /// <summary>A new copy of the prefab at pPath under the UI root.</summary>
+    public static GameObject open(string pPath)
+    {
+        return NGUITools.AddChild(uiRoot, (GameObject)Resources.Load(pPath));
+    }
+
     private static T open<T>(string pPath) where T : Component
     {
-        return NGUITools.AddChild(uiRoot, (GameObject)Resources.Load(pPath)).GetComponent<T>();
+        return open(pPath).GetComponent<T>();
     }
 
     public static void showWaiting(bool pShow)
@@ -35,7 +41,7 @@ public static class PopViewManager
         if (waitingView == null)
         {
             if (!pShow) return;
-            waitingView = NGUITools.AddChild(uiRoot, (GameObject)Resources.Load("UI/PopViews/TipViews/TipWaitingView"));
+            waitingView = open("UI/PopViews/TipViews/TipWaitingView");
         }
         waitingView.SetActive(pShow);
     }

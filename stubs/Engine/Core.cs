@@ -125,12 +125,7 @@ namespace UnityEngine
 
         internal void removeComponent(Component pComponent)
         {
-            if (pComponent is MonoBehaviour tBehaviour)
-            {
-                if (activeInHierarchy) tBehaviour.deactivate();
-                tBehaviour.destroyed = true;
-                if (tBehaviour.awoken) Engine.message(tBehaviour, "OnDestroy");
-            }
+            if (pComponent is MonoBehaviour tBehaviour) tBehaviour.destroy(activeInHierarchy);
             pComponent.destroyed = true;
             components.Remove(pComponent);
         }
@@ -139,12 +134,7 @@ namespace UnityEngine
         {
             foreach (Transform tChild in transform.children.ToList()) tChild.gameObject.destroy();
             bool tWas = activeInHierarchy;
-            foreach (MonoBehaviour tBehaviour in components.OfType<MonoBehaviour>().ToList())
-            {
-                if (tWas) tBehaviour.deactivate();
-                tBehaviour.destroyed = true;
-                if (tBehaviour.awoken) Engine.message(tBehaviour, "OnDestroy");
-            }
+            foreach (MonoBehaviour tBehaviour in components.OfType<MonoBehaviour>().ToList()) tBehaviour.destroy(tWas);
             foreach (Component tComponent in components) tComponent.destroyed = true;
             destroyed = true;
             transform.parent?.children.Remove(transform);
@@ -225,6 +215,14 @@ namespace UnityEngine
         {
             Engine.stopCoroutines(this, null);
             if (awoken && enabled) Engine.message(this, "OnDisable");
+        }
+
+        /// <summary>Disabled if its object was active, marked destroyed, then OnDestroy once awoken.</summary>
+        internal void destroy(bool pWasActive)
+        {
+            if (pWasActive) deactivate();
+            destroyed = true;
+            if (awoken) Engine.message(this, "OnDestroy");
         }
 
         public Coroutine StartCoroutine(IEnumerator pRoutine) { return Engine.startCoroutine(this, pRoutine, null); }

@@ -218,9 +218,12 @@ namespace UnityEngine
 
         #region Placeholder prefabs
 
+        static readonly Dictionary<string, Type> types = new Dictionary<string, Type>();
+
         static Type findType(string pName)
         {
-            return AppDomain.CurrentDomain.GetAssemblies().SelectMany(a => { try { return a.GetTypes(); } catch (ReflectionTypeLoadException e) { return e.Types.Where(t => t != null); } })
+            if (types.TryGetValue(pName, out Type tFound)) return tFound;
+            return types[pName] = AppDomain.CurrentDomain.GetAssemblies().SelectMany(a => { try { return a.GetTypes(); } catch (ReflectionTypeLoadException e) { return e.Types.Where(t => t != null); } })
                 .FirstOrDefault(t => t.Name == pName && typeof(Component).IsAssignableFrom(t) && !t.IsAbstract);
         }
 
