@@ -1,3 +1,4 @@
+using System;
 using System.Linq;
 using System.Reflection;
 using UnityEngine;
@@ -13,6 +14,13 @@ public class ChannelTests
         if (pBuy) NdCP.Instance.BuyFinishEvent += m => tCount[0]++;
         else NdCP.Instance.LoginFinishEvent += m => tCount[0]++;
         return tCount;
+    }
+
+    // What NdCP's sign-in, init and logout events hold: an old login scene's handler leaves them.
+    static int handlers()
+    {
+        return new[] { "LoginFinishEvent", "InitFinishEvent", "LogoutCallback" }.Sum(n =>
+            ((Delegate)typeof(NdCP).GetField(n, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(NdCP.Instance))?.GetInvocationList().Length ?? 0);
     }
 
     static void send(string pObject, string pMethod, string pMessage)
@@ -81,9 +89,11 @@ public class ChannelTests
         Host.click("enterGame");
         Assert.True(Host.inGame(Host.activity.account));
         ServerUI tOld = Host.serverUI;
+        int tHandlers = handlers();
         Host.activity.logout();
         Engine.runUntilIdle();
         Assert.False(tOld);
+        Assert.Equal(tHandlers, handlers());
         Assert.True(Host.serverUI);
         Assert.Null(GameObject.Find("GameDataNetwork"));
         Assert.Equal(string.Empty, SDK49.UID + SDK49.TOKEN);
@@ -93,16 +103,19 @@ public class ChannelTests
         Assert.Equal(Host.activity.account, SdkActivity.tokens[SDK49.TOKEN]);
     }
 
-    // MGJSdk: sign-in callbacks reach NdCP's login finish, the user name is kept, only a paid purchase reaches BuyFinish.
+    // MGJSdk: init success reaches NdCP's init finish and sign-in its login finish, the user name is kept, only a paid purchase reaches BuyFinish.
     [Fact]
     public void mgjSdkCallbacks()
     {
         Host.reset();
         new GameObject("MGJSdk").AddComponent<MGJSdk>();
-        int[] tLogins = count(), tBuys = count(true);
-        send("MGJSdk", "onUserLoginSuccess", "ok");
+        int[] tLogins = count(), tBuys = count(true), tInits = { 0 };
+        NdCP.Instance.InitFinishEvent += m => tInits[0]++;
         send("MGJSdk", "InitCallBackSuccess", "ok");
-        Assert.Equal(2, tLogins[0]);
+        Assert.Equal(1, tInits[0]);
+        Assert.Equal(0, tLogins[0]);
+        send("MGJSdk", "onUserLoginSuccess", "ok");
+        Assert.Equal(1, tLogins[0]);
         Assert.True(MGJSdk.isLogin);
         send("MGJSdk", "userNameCallBack", "m77|tom");
         Assert.Equal("m77", MGJSdk.mid);
@@ -114,7 +127,7 @@ public class ChannelTests
         Assert.Equal(1, tBuys[0]);
     }
 
-    // MZWSDK: only a token the SDK issued passes the check, giving the account and NdCP's login finish.
+    // MZWSDK: only a token the SDK issued passes the check, giving the account and NdCP's login finish; a refused one leaves no account.
     [Fact]
     public void mzwSdkChecksTheToken()
     {
@@ -128,6 +141,7 @@ public class ChannelTests
         Assert.Null(MZWSDK.Token);
         send("MZWSDK", "onLoginResult", "bad" + SDK49.TOKEN);
         Assert.Equal(0, tLogins[0]);
+        Assert.Equal(string.Empty, MZWSDK.UID);
         send("MZWSDK", "onLoginResult", SDK49.TOKEN);
         Assert.Equal(Host.activity.account, MZWSDK.UID);
         Assert.Equal(1, tLogins[0]);

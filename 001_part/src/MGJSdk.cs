@@ -10,7 +10,7 @@ public class MGJSdk : MonoBehaviour
         {
             if (_instance == null)
             {
-                _instance = new MGJSdk();
+                _instance = new GameObject("MGJSdk").AddComponent<MGJSdk>();
             }
             return _instance;
 
@@ -88,7 +88,7 @@ public class MGJSdk : MonoBehaviour
     {
         Debug.Log("Init Success");
         Debug.LogWarning("MOGGO get MESg >>>" + msg);
-        NdCP.Instance.LoginFinish("result=1");
+        NdCP.Instance.InitFinish(msg);
     }
 
     public void InitCallBackFailed(string msg)

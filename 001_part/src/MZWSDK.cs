@@ -13,7 +13,7 @@ public class MZWSDK:MonoBehaviour
 		{
 			if(_instance == null)
 			{
-                _instance = new MZWSDK();
+                _instance = new GameObject("MZWSDK").AddComponent<MZWSDK>();
 			}
 			return _instance;
 
@@ -105,7 +105,7 @@ public class MZWSDK:MonoBehaviour
         }
         else
         {
-            UID = pRequest.text;
+            UID = string.Empty;
         }
     }
     #endregion

@@ -16,7 +16,7 @@ public class PeasSDK : MonoBehaviour
 		{
 			if(_instance == null)
 			{
-				_instance = new PeasSDK();	
+				_instance = new GameObject("PeasSDK").AddComponent<PeasSDK>();	
 			}
 			return _instance;
 		}

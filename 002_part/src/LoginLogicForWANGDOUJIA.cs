@@ -26,7 +26,9 @@ public class LoginLogicForWANGDOUJIA : LoginLogic {
 	}
 	void OnDisable()
 	{
-		
+		NdCP.Instance.LoginFinishEvent -= OtherLoginEvent;
+		NdCP.Instance.InitFinishEvent -= InitSDKFinish;
+		NdCP.Instance.LogoutCallback -= GameData.singleTon().backToLogin;
 	}
 	public override void startLogin(ServerUI pServerUI)
 	{

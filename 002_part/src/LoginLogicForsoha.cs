@@ -22,7 +22,9 @@ public class LoginLogicForsoha : LoginLogic {
 	}
 	void OnDisable()
 	{
-
+		NdCP.Instance.LoginFinishEvent -= OtherLoginEvent;
+		NdCP.Instance.InitFinishEvent -= InitSDKFinish;
+		NdCP.Instance.LogoutCallback -= GameData.singleTon().backToLogin;
 	}
 	public override void startLogin(ServerUI pServerUI)
 	{

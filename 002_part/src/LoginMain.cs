@@ -312,6 +312,7 @@ public class ServerUI : MonoBehaviour, OWTableViewDelegate {
         }
 
         GameData.singleTon().serverID = serverList[pIndex].serverID;
+        GameData.singleTon().serverName = serverList[pIndex].servername;
         hasChoosedServer = true;
     }
 
@@ -463,7 +464,7 @@ public class ServerUI : MonoBehaviour, OWTableViewDelegate {
     public string GetMD5Hash(string input)
     {
         System.Security.Cryptography.MD5 md5Hasher = new System.Security.Cryptography.MD5CryptoServiceProvider();
-        byte[] data = md5Hasher.ComputeHash(System.Text.Encoding.Default.GetBytes(input), 0, input.Length);
+        byte[] data = md5Hasher.ComputeHash(System.Text.Encoding.Default.GetBytes(input));
         char[] _aa = new char[data.Length];
         System.Array.Copy(data, _aa, data.Length);
         return (new string(_aa));

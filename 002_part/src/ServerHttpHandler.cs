@@ -78,7 +78,6 @@ public class ServerHttpHandler : MonoBehaviour {
 	public void initURLsFromFile()
 	{
 		StartCoroutine(loadHostForRawFile());
-		loadToken();
 	}
 	IEnumerator loadHostForRawFile()
 	{
@@ -100,6 +99,7 @@ public class ServerHttpHandler : MonoBehaviour {
 		loginAddress = tJson.getStr("LoginAction");
 		registerAddress = tJson.getStr("RegisterAction");
 		listAddress = tJson.getStr("ServerAction");
+		loadToken();
 	}
 	private void loadHostFinish(Hashtable pHash)
 	{
@@ -150,7 +150,7 @@ public class ServerHttpHandler : MonoBehaviour {
 			Debug.LogWarning("Server Start Error: "+pRequest.error);
 		}
 		
-		startRequest.Dispose();
+		pRequest.Dispose();
 		
 	}
 	
