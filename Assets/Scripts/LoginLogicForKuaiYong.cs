@@ -69,7 +69,7 @@ public class LoginLogicForKuaiYong : LoginLogic
 		parameters["method"] = "login";
 		parameters["digitalId"] = GameData.singleTon().username;
 		parameters["serverId"] = GameData.singleTon().serverID.ToString();
-		parameters["tokenKey"] = NdCP.Instance.SessionID.ToString();
+		parameters["tokenKey"] = NdCP.Instance.SessionID;
 		parameters["sign"] = signStr;
 		
 		serverUI.httpHandler.requestCertification (GameData.singleTon().username
@@ -89,15 +89,10 @@ public class LoginLogicForKuaiYong : LoginLogic
 		// message["result"] must be a numeric string. A missing key gives null, and int.Parse then
 		// throws ArgumentNullException; any other text throws FormatException. Only 1 counts as
 		// success. Any other number leaves the player on the server screen with no list requested.
-		string resultValue = (string)message["result"];
-		bool succ = (int.Parse(resultValue) == 1);
-		if (succ == true) 
+		if (int.Parse((string)message["result"]) == 1)
 		{
-			GameData.singleTon().username = NdCP.Instance.AcccountId.ToString();
+			GameData.singleTon().username = NdCP.Instance.AccountId;
 			serverUI.httpHandler.requestList(GameData.singleTon().username);
-		} 
-		else 
-		{
 		}
 	}
 }

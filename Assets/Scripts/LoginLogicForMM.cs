@@ -30,7 +30,7 @@ public class LoginLogicForMM: LoginLogic
 		serverUI.inputPart.SetActive (false);
 		serverUI.serverPart.SetActive (true);
 		// Sign-in is not awaited here. OtherLoginEvent runs at once with an empty table, which it
-		// never reads, and requests the server list with whatever AcccountId holds now.
+		// never reads, and requests the server list with whatever AccountId holds now.
 		Hashtable message = new Hashtable();
 		OtherLoginEvent(message);
 		
@@ -67,7 +67,7 @@ public class LoginLogicForMM: LoginLogic
 		parameters["method"] = "loginin";
 		parameters["digitalId"] = GameData.singleTon().username;
 		parameters["serverId"] = GameData.singleTon().serverID.ToString();
-		parameters["sessionStr"] = NdCP.Instance.SessionID.ToString();
+		parameters["sessionStr"] = NdCP.Instance.SessionID;
 		parameters["logintype"] = GameData.singleTon()._logintype;
 		parameters["channel"]	= GameData.singleTon().gameChannel.ToString();
 
@@ -90,10 +90,10 @@ public class LoginLogicForMM: LoginLogic
 	private void OtherLoginEvent(Hashtable message)
 	{
 		Debug.LogWarning(">>>>>>>>>>>>>>>>>>>>>begin OtherLoginEvent  login success  ");
-		Debug.LogWarning(">>>>>>>>>>>>>>>>>>>>>get OtherLoginEvent  login result ： success AcccountId: "+NdCP.Instance.AcccountId.ToString());
+		Debug.LogWarning(">>>>>>>>>>>>>>>>>>>>>get OtherLoginEvent  login result ： success AccountId: "+NdCP.Instance.AccountId);
 		// The account id becomes the game username. Both the server-list request and certification
 		// send it.
-		GameData.singleTon().username = NdCP.Instance.AcccountId.ToString();
+		GameData.singleTon().username = NdCP.Instance.AccountId;
 				serverUI.httpHandler.requestList(GameData.singleTon().username);
 	}
 

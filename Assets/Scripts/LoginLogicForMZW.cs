@@ -69,7 +69,7 @@ public class LoginLogicForMZW : LoginLogic
 		parameters["serverId"] = GameData.singleTon().serverID.ToString();
 		// digitalId and sessionStr only hold meaningful values after OtherLoginEvent has run, so
 		// certification depends on a completed sign-in.
-		parameters["sessionStr"] = NdCP.Instance.SessionID.ToString();
+		parameters["sessionStr"] = NdCP.Instance.SessionID;
 		parameters["logintype"] = GameData.singleTon()._logintype;
 		parameters["channel"]	= GameData.singleTon().gameChannel.ToString();
 		
@@ -89,7 +89,7 @@ public class LoginLogicForMZW : LoginLogic
 	private void OtherLoginEvent( Hashtable message )
 	{
 		Debug.LogWarning(">>>>>>>>>>>>>>>>>>>>>begin OtherLoginEvent  login success  ");
-		GameData.singleTon().username = NdCP.Instance.AcccountId.ToString();
+		GameData.singleTon().username = NdCP.Instance.AccountId;
         serverUI.httpHandler.requestList(GameData.singleTon().username);
 	}
 }

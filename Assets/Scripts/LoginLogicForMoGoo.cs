@@ -72,7 +72,7 @@ public class LoginLogicForMoGoo : LoginLogic
 		parameters["method"] = "loginin";
 		parameters["digitalId"] = GameData.singleTon().username;
 		parameters["serverId"] = GameData.singleTon().serverID.ToString();
-		parameters["sessionStr"] = NdCP.Instance.SessionID.ToString();
+		parameters["sessionStr"] = NdCP.Instance.SessionID;
 		parameters["logintype"] = GameData.singleTon()._logintype;
 		parameters["channel"]	= GameData.singleTon().gameChannel.ToString();
 
@@ -95,10 +95,10 @@ public class LoginLogicForMoGoo : LoginLogic
 	private void OtherLoginEvent( Hashtable message )
 	{
 		Debug.LogWarning(">>>>>>>>>>>>>>>>>>>>>begin OtherLoginEvent  login success  ");
-		Debug.LogWarning(">>>>>>>>>>>>>>>>>>>>>get OtherLoginEvent  login result ： success AcccountId: "+NdCP.Instance.AcccountId.ToString());
+		Debug.LogWarning(">>>>>>>>>>>>>>>>>>>>>get OtherLoginEvent  login result ： success AccountId: "+NdCP.Instance.AccountId);
 		// The account id becomes the game username. Both the server-list request and certification
 		// send it.
-		GameData.singleTon().username = NdCP.Instance.AcccountId.ToString();
+		GameData.singleTon().username = NdCP.Instance.AccountId;
 		serverUI.httpHandler.requestList(GameData.singleTon().username);
 		
 		// The role report is sent at sign-in, before any server is chosen or entered. serverID and

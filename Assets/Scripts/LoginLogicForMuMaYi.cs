@@ -66,7 +66,7 @@ public class LoginLogicForMuMaYi : LoginLogic
 		parameters["method"] = "loginin";
 		parameters["digitalId"] = GameData.singleTon().username;
 		parameters["serverId"] = GameData.singleTon().serverID.ToString();
-		parameters["sessionStr"] = NdCP.Instance.SessionID.ToString();
+		parameters["sessionStr"] = NdCP.Instance.SessionID;
 		parameters["logintype"] = GameData.singleTon()._logintype;
 		parameters["channel"]	= GameData.singleTon().gameChannel.ToString();
 		
@@ -90,7 +90,7 @@ public class LoginLogicForMuMaYi : LoginLogic
 		Debug.LogWarning(">>>>>>>>>>>>>>>>>>>>>begin OtherLoginEvent  login success  ");
 		// The account id becomes the game username. Both the server-list request and certification
 		// send it.
-		GameData.singleTon().username = NdCP.Instance.AcccountId.ToString();
+		GameData.singleTon().username = NdCP.Instance.AccountId;
 		serverUI.httpHandler.requestList(GameData.singleTon().username);
 	}
 	

@@ -70,7 +70,7 @@ public class LoginLogicForOPPO : LoginLogic
 		parameters["serverId"] = GameData.singleTon().serverID.ToString();
 		// digitalId and sessionStr only hold meaningful values after OtherLoginEvent has run, so
 		// certification depends on a completed sign-in.
-		parameters["sessionStr"] = NdCP.Instance.SessionID.ToString();
+		parameters["sessionStr"] = NdCP.Instance.SessionID;
 		parameters["logintype"] = GameData.singleTon()._logintype;
 		parameters["channel"]	= GameData.singleTon().gameChannel.ToString();
 		
@@ -92,7 +92,7 @@ public class LoginLogicForOPPO : LoginLogic
 		Debug.LogWarning(">>>>>>>>>>>>>>>>>>>>>begin OtherLoginEvent  login success  ");
 		// The account id becomes the game username. Both the server-list request and certification
 		// send it.
-		GameData.singleTon().username = NdCP.Instance.AcccountId.ToString();
+		GameData.singleTon().username = NdCP.Instance.AccountId;
 		serverUI.httpHandler.requestList(GameData.singleTon().username);
 	}
 }

@@ -67,7 +67,7 @@ public class LoginLogicForPP : LoginLogic
 		parameters["method"] = "login";
 		parameters["digitalId"] = GameData.singleTon().username;
 		parameters["serverId"] = GameData.singleTon().serverID.ToString();
-		parameters["token"] = NdCP.Instance.SessionID.ToString();
+		parameters["token"] = NdCP.Instance.SessionID;
 		
 		serverUI.httpHandler.requestCertification (GameData.singleTon().username
 		                                           , GameData.singleTon().serverID
@@ -86,15 +86,10 @@ public class LoginLogicForPP : LoginLogic
 		// message["result"] must be a numeric string. A missing key makes int.Parse throw
 		// ArgumentNullException, and other text makes it throw FormatException. Only 1 counts as
 		// success. Any other number requests no server list.
-		string resultValue = (string)message["result"];
-		bool succ = (int.Parse(resultValue) == 1);
-		if (succ == true) 
+		if (int.Parse((string)message["result"]) == 1)
 		{
-			GameData.singleTon().username = NdCP.Instance.AcccountId.ToString();
+			GameData.singleTon().username = NdCP.Instance.AccountId;
 			serverUI.httpHandler.requestList(GameData.singleTon().username);
-		} 
-		else 
-		{
 		}
 	}
 

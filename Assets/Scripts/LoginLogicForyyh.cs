@@ -68,7 +68,7 @@ public class LoginLogicForyyh : LoginLogic {
 		tDataDic["method"] = "loginin";
 		tDataDic["digitalId"] = GameData.singleTon().username;
 		tDataDic["serverId"] = GameData.singleTon().serverID.ToString();
-		tDataDic["sessionStr"] = NdCP.Instance.SessionID.ToString();
+		tDataDic["sessionStr"] = NdCP.Instance.SessionID;
 		tDataDic["logintype"] = GameData.singleTon()._logintype;//LOGIN TYPE
 		tDataDic["channel"] = GameData.singleTon().gameChannel.ToString();
 		serverUI.httpHandler.requestCertification(GameData.singleTon().username,GameData.singleTon().serverID,"/AuthServer/inner.do?",tDataDic);
@@ -85,7 +85,7 @@ public class LoginLogicForyyh : LoginLogic {
 	{
 		Debug.LogWarning(">>>>>>>>>>>>>>>>>>>>>begin OtherLoginEvent  login success  ");
 		
-		GameData.singleTon().username = NdCP.Instance.AcccountId.ToString();
+		GameData.singleTon().username = NdCP.Instance.AccountId;
 		
 		serverUI.httpHandler.requestList(GameData.singleTon().username);
 	}

@@ -259,11 +259,11 @@ public class NdCP : MonoBehaviour
 	}
 	
 	
-	public string AcccountId
+	public string AccountId
 	{
 		get
 		{
-			return U3dNdGetUin().ToString();
+			return U3dNdGetUin();
 		}
 	}
 	
@@ -271,7 +271,7 @@ public class NdCP : MonoBehaviour
 	{
 		get
 		{
-			return U3dNdGetSession().ToString();
+			return U3dNdGetSession();
 		}
 	}
 	
