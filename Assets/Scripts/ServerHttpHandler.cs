@@ -2,9 +2,6 @@ using UnityEngine;
 using System.Collections;
 using System;
 
-#if UNITY_IOS
-#endif
-
 using System.IO;
 using ICSharpCode.SharpZipLib.GZip;
 using System.Collections.Generic;
@@ -115,13 +112,10 @@ public class ServerHttpHandler : MonoBehaviour {
 	{
 		Debug.LogWarning("request start with token :: "+hexToken);
 		
-		string imei = string.Empty;
-		imei = Device.UUID;
-		
 		WWWForm tForm = new WWWForm();
 		tForm.AddField("UDID", Device.UUID);
 		tForm.AddField("TOKEN", hexToken);
-		tForm.AddField("imei", imei);
+		tForm.AddField("imei", Device.UUID);
 		tForm.AddField("deviceInfo", GameData.singleTon().sysInformation);
 
 		tForm.AddField("platform", GameData.singleTon().gamePlatform.ToString());
@@ -217,10 +211,10 @@ public class ServerHttpHandler : MonoBehaviour {
 		}
 	}
 	
-	public void requestCertification(string pDititalID, int pServerID, string pAddress,Dictionary<string,string> pDataDic)
+	public void requestCertification(string pDigitalID, int pServerID, string pAddress,Dictionary<string,string> pDataDic)
 	{
-		Debug.LogWarning("request Certification with accountID :: "+pDititalID);
-		Debug.LogWarning(">>>>>>>>>>>>>>>>>>>>>ServerHttpHandler  requestCertification>>pDititalID."+pDititalID+"    pAddress."+pAddress);		
+		Debug.LogWarning("request Certification with accountID :: "+pDigitalID);
+		Debug.LogWarning(">>>>>>>>>>>>>>>>>>>>>ServerHttpHandler  requestCertification>>pDigitalID."+pDigitalID+"    pAddress."+pAddress);		
 		WWWForm tForm = new WWWForm();
 		foreach(string tStr in pDataDic.Keys)
 		{
@@ -231,8 +225,8 @@ public class ServerHttpHandler : MonoBehaviour {
 		{
 			request.Dispose();
 		}
-		GameServer tServerGame = ServerListData.getGamServerByID(pServerID);
-		request = new WWW("http://"+tServerGame.ipAddress+":"+tServerGame.port+pAddress, tForm);
+		GameServer tGameServer = ServerListData.getGameServerByID(pServerID);
+		request = new WWW("http://"+tGameServer.ipAddress+":"+tGameServer.port+pAddress, tForm);
 		
 		Debug.LogWarning("certification url is :: "+request.url);
 		

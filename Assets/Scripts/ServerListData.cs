@@ -5,7 +5,7 @@ public class ServerListData
 {
 	public List<GameServer> gameServers = new List<GameServer>();
 
-	public static GameServer getGamServerByID(int pServerID)
+	public static GameServer getGameServerByID(int pServerID)
 	{
 		ServerListData tData = GameData.singleTon().serverListData;
 		if (tData != null)

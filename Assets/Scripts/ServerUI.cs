@@ -238,7 +238,7 @@ public class ServerUI : MonoBehaviour, OWTableViewDelegate {
         serverTable.reloadData(); 
         
         int lastServerID = PlayerPrefs.GetInt(GameData.singleTon().username + "LastServerID",-1);
-        GameServer gameServer = ServerListData.getGamServerByID(lastServerID);
+        GameServer gameServer = ServerListData.getGameServerByID(lastServerID);
         if (gameServer.serverID == -1)
         {
             gameServer = serverList[0];
@@ -333,11 +333,11 @@ public class ServerUI : MonoBehaviour, OWTableViewDelegate {
     }
     void EnterGame()
     {
-        string mmd = UserMd5(_passwordinput.text);
+        string passwordMd5 = UserMd5(_passwordinput.text);
         GameData.singleTon()._logintype = "2";
 
         GameData.singleTon()._inputusername = _usernameinput.text;
-        GameData.singleTon()._inputpassword = mmd;
+        GameData.singleTon()._inputpassword = passwordMd5;
 
         _usernameinput.text = string.Empty;
         _passwordinput.text = string.Empty;
@@ -383,15 +383,15 @@ public class ServerUI : MonoBehaviour, OWTableViewDelegate {
     {
         if (_username.text.Length > 0 && _password.text.Length > 0)
         {
-            if (chickinput(_username.text))
+            if (checkInput(_username.text))
             {
-                if (chickinput(_password.text))
+                if (checkInput(_password.text))
                 {
-                    string mmd = UserMd5(_password.text);
+                    string passwordMd5 = UserMd5(_password.text);
                     GameData.singleTon()._logintype = "1";
 
                     GameData.singleTon()._inputusername = _username.text;
-                    GameData.singleTon()._inputpassword = mmd;
+                    GameData.singleTon()._inputpassword = passwordMd5;
 
                     serverPart.SetActive(true);
                     inputPart.SetActive(false);
@@ -429,17 +429,17 @@ public class ServerUI : MonoBehaviour, OWTableViewDelegate {
         RegWind.SetActive(false);
     }
     //匹配输入的
-    bool chickinput(string _inputstr)
+    bool checkInput(string pInput)
     {
 
-        for (int i = 0; i < _inputstr.Length; i++)
+        for (int i = 0; i < pInput.Length; i++)
         {
-            string strc = _inputstr.Substring(i, 1);
-            string cd = "0,1,2,3,4,5,6,7,8,9,A,B,C,D,E,F,G,H,I,J,K,L,M,N,O,P,Q,R,S,T,U,V,W,X,Y,Z,a,b,c,d,e,f,g,h,i,j,k,l,m,n,o,p,q,r,s,t,u,v,w,x,y,z";
-            string[] _cd = cd.Split(',');
-            for (int j = 0; j < _cd.Length; j++)
+            string character = pInput.Substring(i, 1);
+            string allowed = "0,1,2,3,4,5,6,7,8,9,A,B,C,D,E,F,G,H,I,J,K,L,M,N,O,P,Q,R,S,T,U,V,W,X,Y,Z,a,b,c,d,e,f,g,h,i,j,k,l,m,n,o,p,q,r,s,t,u,v,w,x,y,z";
+            string[] allowedChars = allowed.Split(',');
+            for (int j = 0; j < allowedChars.Length; j++)
             {
-                if (strc != _cd[j])
+                if (character != allowedChars[j])
                     error_count++;
                 else
                 {
@@ -465,9 +465,9 @@ public class ServerUI : MonoBehaviour, OWTableViewDelegate {
     {
         System.Security.Cryptography.MD5 md5Hasher = new System.Security.Cryptography.MD5CryptoServiceProvider();
         byte[] data = md5Hasher.ComputeHash(System.Text.Encoding.Default.GetBytes(input));
-        char[] _aa = new char[data.Length];
-        System.Array.Copy(data, _aa, data.Length);
-        return (new string(_aa));
+        char[] chars = new char[data.Length];
+        System.Array.Copy(data, chars, data.Length);
+        return (new string(chars));
 
     }
     /// <summary>
@@ -477,15 +477,14 @@ public class ServerUI : MonoBehaviour, OWTableViewDelegate {
     /// <returns></returns>
     private static string UserMd5(string str)
     {
-        string a=str;
-        string cl = a; string pwd = "";
+        string pwd = "";
         System.Security.Cryptography.MD5 md5 = System.Security.Cryptography.MD5.Create();//实例化一个md5对像
         // 加密后是一个字节类型的数组，这里要注意编码UTF8/Unicode等的选择　
-        byte[] s = md5.ComputeHash(System.Text.Encoding.UTF8.GetBytes(cl));
-        for (int i = 0; i < s.Length; i++)
+        byte[] hash = md5.ComputeHash(System.Text.Encoding.UTF8.GetBytes(str));
+        for (int i = 0; i < hash.Length; i++)
         {
             // 把字节类型的数据直接进行匹配XX格式（01,FE等）
-            pwd = pwd + s[i].ToString("X");
+            pwd = pwd + hash[i].ToString("X");
 
         }
 
