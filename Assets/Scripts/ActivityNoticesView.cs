@@ -10,14 +10,14 @@ public class ActivityNoticesView : BaseView
 
     public UILabel label;
 
-    private Dictionary<int,string> contexts=new Dictionary<int, string>(); 
+    private Dictionary<int,string> contents=new Dictionary<int, string>(); 
 
 	// Use this for initialization
 	void Start () {
 
         foreach (BoardItem item in GameData.singleTon().announceBoardData.boardItems)
         {
-            contexts.Add(item.type, item.content);
+            contents.Add(item.type, item.content);
         }
 
         tabView.chooseEvent += ChooseTab;
@@ -27,7 +27,7 @@ public class ActivityNoticesView : BaseView
 
     void ChooseTab(int index)
     {
-        label.text = contexts[index+1];
+        label.text = contents[index+1];
     }
 	
 }

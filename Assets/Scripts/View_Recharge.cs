@@ -20,16 +20,16 @@ public class View_Recharge : BaseView
 
     void Start()
     {
-        GameData.singleTon().registerEvent(CommandName.RechargeList, UpGameDate);
+        GameData.singleTon().registerEvent(CommandName.RechargeList, refreshItems);
         GameData.singleTon().registerEvent(CommandName.playerData, refreshFirstCharge);
 
-        UpGameDate();
+        refreshItems();
         refreshFirstCharge();
     }
 
     void OnDestroy()
     {
-        GameData.singleTon().unregisterEvent(CommandName.RechargeList, UpGameDate);
+        GameData.singleTon().unregisterEvent(CommandName.RechargeList, refreshItems);
         GameData.singleTon().unregisterEvent(CommandName.playerData, refreshFirstCharge);
     }
 
@@ -40,7 +40,7 @@ public class View_Recharge : BaseView
         vipIntroduction.SetActive(GameData.singleTon().playerData.hasFirstCharged);
     }
 
-    void UpGameDate()
+    void refreshItems()
     {
         if (GameData.singleTon().rechargeData == null) return;
 

@@ -43,9 +43,9 @@ public class View_SignInCell : MonoBehaviour
 
     #region Operation Methods
 
-    public void configSignIncell(SignInRewardData tRewardData)
+    public void configSignInCell(SignInRewardData pRewardData)
     {
-        ItemData tData = ItemPrototype.getItemDataByID(tRewardData.itemID);
+        ItemData tData = ItemPrototype.getItemDataByID(pRewardData.itemID);
 
         // 名字
         labelName.text = tData.itemName;
@@ -115,13 +115,13 @@ public class View_SignInCell : MonoBehaviour
         spritePieceNumber.spriteName = "Piece_" + tOrder;
 
         // 数量
-        labelCount.text = "X " + NounMapper.getShortNumber(tRewardData.itemCount);
+        labelCount.text = "X " + NounMapper.getShortNumber(pRewardData.itemCount);
 
         // 魂标记
-        soulSign.SetActive(tData.type == 8);
+        soulSign.SetActive(tData.type == (int)ItemType.heroSoul);
 
         // 碎片标记
-        pieceSign.SetActive(tData.type == 5);
+        pieceSign.SetActive(tData.type == (int)ItemType.piece);
     }
 
     public void setActive(bool pActive)

@@ -123,7 +123,7 @@ public class View_SignInList : BaseView
         signInCells[pIndex].setActive(true);
         // Turned cards take the gained rewards in order, so gainedReward must hold at least
         // maxOpenNumber entries.
-        signInCells[pIndex].configSignIncell(gainedReward[currentOpenNumber]);
+        signInCells[pIndex].configSignInCell(gainedReward[currentOpenNumber]);
         currentOpenNumber++;
 
         // 当所有开启次数用完后开始将没有开的牌打开
@@ -150,7 +150,7 @@ public class View_SignInList : BaseView
             {
                 // These cards are greyed out to show rewards the player did not get.
                 signInCells[i].setActive(false);
-                signInCells[i].configSignIncell(getOneMissed());
+                signInCells[i].configSignInCell(getOneMissed());
                 signInCells[i].open();
 
                 yield return new WaitForSeconds(0.1f);
