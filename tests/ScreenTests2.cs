@@ -41,7 +41,7 @@ public class ScreenTests2
     {
         Host.login();
         View_ShopList tShop = openShop();
-        Assert.True(GameData.singleTon().isShoping);
+        Assert.True(GameData.singleTon().isShopping);
         Assert.Equal("10000", tShop.labelGold.text);
         Assert.True(shows(tShop, "Small Potion,Iron Sword,Fireball,Fireball Piece"));
         Assert.Equal("1/2", tShop.labelPage.text);
@@ -108,7 +108,7 @@ public class ScreenTests2
 
         tShop.SendMessage("charge");
         Assert.True(tShop == null);
-        Assert.False(GameData.singleTon().isShoping);
+        Assert.False(GameData.singleTon().isShopping);
         Assert.NotNull(Host.pop<View_Recharge>());
         Assert.True(Engine.runUntil(() => GameData.singleTon().rechargeData != null));
         openShop().SendMessage("vip");

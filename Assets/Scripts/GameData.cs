@@ -58,7 +58,7 @@ public class GameData
     public BuyGoodsData buyGoodsData;
     public RechargeData rechargeData;
     public bool isSignIn;
-    public bool isShoping;
+    public bool isShopping;
     public TopMgr currentTopMgr;
     public SoundMgr currentSoundMgr;
     #endregion

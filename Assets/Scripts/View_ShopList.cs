@@ -55,7 +55,7 @@ public class View_ShopList : BaseView,PageTableViewDelegate
     {
         // Cleared here as well as in closeView, so the flag drops even when the view is destroyed
         // another way.
-        GameData.singleTon().isShoping = false;
+        GameData.singleTon().isShopping = false;
     }
 
     #endregion
@@ -71,7 +71,7 @@ public class View_ShopList : BaseView,PageTableViewDelegate
         // Four cells on a page in one column.
         shopTable.setDelegate(this, 4, 1);
 
-        GameData.singleTon().isShoping = true;
+        GameData.singleTon().isShopping = true;
         refreshGold();
 
         tabView.setChoosedTab(1, false);
@@ -79,7 +79,7 @@ public class View_ShopList : BaseView,PageTableViewDelegate
 
     public override void closeView()
     {
-        GameData.singleTon().isShoping = false;
+        GameData.singleTon().isShopping = false;
         base.closeView();
     }
 
