@@ -14,8 +14,7 @@ public class View_LoginRewardCell : OWTableViewCell {
 
     public void configView_LoginRewardCell(string pTitle, string pIcon, string pContent, bool pCanTake = false, bool pReached = false) {
         labelTitle.text = pTitle;
-        ItemType type = ItemType.consumeItem;
-        spriteIcon.atlas = ResourceLoader.loadAtlasByItemType(type);
+        spriteIcon.atlas = ResourceLoader.loadAtlasByItemType(ItemType.consumeItem);
         spriteIcon.spriteName = pIcon;
         labelContent.text = pContent;
 
